@@ -1,4 +1,4 @@
-using static Void_Buddy.Internals.Body;
+using static Void_Buddy.Models.Body;
 
 namespace Void_Buddy.Models {
     /// <summary>

@@ -1,4 +1,4 @@
-using static Void_Buddy.Internals.Exobiology;
+using static Void_Buddy.Models.Exobiology;
 
 namespace Void_Buddy.Models {
     /// <summary>
