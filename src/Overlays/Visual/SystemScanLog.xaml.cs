@@ -85,9 +85,9 @@ namespace Void_Buddy.Overlays.Visual
             // Outside POI mode nothing is removed; the log is only redrawn.
             if (POIMode)
             {
-                // First throws when no logged body has that name, e.g. one filtered out by
-                // MinValue.
-                ScanLog.Remove(ScanLog.First(x => x.Body.Name == _scan.Body.Name));
+                // A body that was never logged, e.g. one filtered out by MinValue, matches
+                // nothing and nothing is removed.
+                ScanLog.RemoveAll(x => x.Body.Name == _scan.Body.Name);
                 ScanLog = ScanLog.OrderByDescending(x => x.Value_FSS_DSS).ToList();
             }
 
