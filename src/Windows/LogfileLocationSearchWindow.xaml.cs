@@ -60,6 +60,8 @@ public partial class LogfileLocationSearchWindow : Window
 
     private void ValidateAndConfirmButton_Click(object sender, RoutedEventArgs e)
     {
+        // The text box holds the browsed folder or one typed by hand.
+        LogfileLocation = tex_logfilelocation.Text;
         // Sets DialogResult only on success, which closes the dialog and returns true to
         // ShowDialog; on failure the window stays open.
         LogfileLocationValidated = FileUtility.ValidateLogfileLocation(LogfileLocation, true);
