@@ -54,6 +54,8 @@ public partial class MainWindow : Window
 
         InitializeNotifyIcon();
         SettingsTabControl.SelectedItem = tab_defaultsettings;
+        // Overlays start locked, so the lock toggle starts checked to match.
+        WindowLockToggleButton.IsChecked = OverlayManager.Instance.WindowLock;
     }
 
     private void InitializeNotifyIcon()
@@ -94,8 +96,9 @@ public partial class MainWindow : Window
         }
 
         base.OnClosed(e);
-        // Forces the process to end even if other foreground threads or the tray icon are still
-        // running.
+        // The tray icon is removed first, as the forced exit below would leave it in the tray.
+        _NotifyIcon.Dispose();
+        // Forces the process to end even if other foreground threads are still running.
         System.Environment.Exit(0);
     }
     #endregion
@@ -103,10 +106,9 @@ public partial class MainWindow : Window
     #region | Event Handlers |
     private void HandleToggleButtonClick_WindowLock(object sender, RoutedEventArgs e)
     {
-        // The toggle shows the lock state read before toggling, so its check mark lags one click
-        // behind the manager's state.
-        WindowLockToggleButton.IsChecked = OverlayManager.Instance.WindowLock;
+        // The toggle shows the manager's lock state after toggling, checked while locked.
         OverlayManager.Instance.ToggleWindowLock();
+        WindowLockToggleButton.IsChecked = OverlayManager.Instance.WindowLock;
     }
 
     private void HandleToggleButtonClick(object sender, RoutedEventArgs e)

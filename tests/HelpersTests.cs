@@ -16,4 +16,14 @@ public class HelpersTests
         Assert.Equal("false", Helpers.FindPropertyInEntry(Entry, "wasfootfalled"));
         Assert.Equal(string.Empty, Helpers.FindPropertyInEntry(Entry, "startype"));
     }
+
+    [Fact]
+    public void FindJsonPropertyInEntry_ReadsMiddleAndLastArraysAndMissesNamesOutsideAnArrayKey()
+    {
+        const string rings = "\"Rings\":[ { \"Name\":\"A 1 A Ring\" } ]";
+
+        Assert.Equal(rings, Helpers.FindJsonPropertyInEntry("{ \"event\":\"Scan\", " + rings + ", \"WasMapped\":false }", "rings"));
+        Assert.Equal(rings, Helpers.FindJsonPropertyInEntry("{ \"event\":\"Scan\", " + rings + " }", "rings"));
+        Assert.Equal(string.Empty, Helpers.FindJsonPropertyInEntry("{ \"event\":\"Scan\", \"BodyName\":\"Rings Test\" }", "rings"));
+    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 
@@ -84,7 +85,7 @@ namespace Void_Buddy.Internals
                     ? intValue
                     : -1,
 
-                    DistanceFromArrivalLS = double.TryParse(Helpers.FindPropertyInEntry(_entry, "distancefromarrivalls"), out double dValue)
+                    DistanceFromArrivalLS = double.TryParse(Helpers.FindPropertyInEntry(_entry, "distancefromarrivalls"), NumberStyles.Float, CultureInfo.InvariantCulture, out double dValue)
                     ? dValue
                     : -1,
 
@@ -93,11 +94,11 @@ namespace Void_Buddy.Internals
                     AtmosphereType = "",
                     AtmosphereComposition = "",
 
-                    SurfaceGravity = double.TryParse(Helpers.FindPropertyInEntry(_entry, "surfacegravity"), out double gValue)
+                    SurfaceGravity = double.TryParse(Helpers.FindPropertyInEntry(_entry, "surfacegravity"), NumberStyles.Float, CultureInfo.InvariantCulture, out double gValue)
                     ? gValue
                     : -1,
 
-                    SurfaceTemperature = double.TryParse(Helpers.FindPropertyInEntry(_entry, "surfacetemperature"), out double tValee)
+                    SurfaceTemperature = double.TryParse(Helpers.FindPropertyInEntry(_entry, "surfacetemperature"), NumberStyles.Float, CultureInfo.InvariantCulture, out double tValee)
                     ? tValee
                     : -1,
 
@@ -138,7 +139,7 @@ namespace Void_Buddy.Internals
                     _scan.Body.ClassDisplayString = _bodyParameters.Value.ClassDisplayString;
                     // Stars take their mass from stellarmass and planets from massem, so Mass
                     // units differ between the two.
-                    _scan.Body.Mass = double.TryParse(Helpers.FindPropertyInEntry(_entry, "stellarmass"), out double mValue)
+                    _scan.Body.Mass = double.TryParse(Helpers.FindPropertyInEntry(_entry, "stellarmass"), NumberStyles.Float, CultureInfo.InvariantCulture, out double mValue)
                     ? mValue
                     : -1;
                 }
@@ -159,7 +160,7 @@ namespace Void_Buddy.Internals
                     _scan.Body.Class = _bodyParameters.Value.Class;
                     _scan.Body.ClassString = _bodyParameters.Value.ClassString;
                     _scan.Body.ClassDisplayString = _bodyParameters.Value.ClassDisplayString;
-                    _scan.Body.Mass = double.TryParse(Helpers.FindPropertyInEntry(_entry, "massem"), out double mValue)
+                    _scan.Body.Mass = double.TryParse(Helpers.FindPropertyInEntry(_entry, "massem"), NumberStyles.Float, CultureInfo.InvariantCulture, out double mValue)
                     ? mValue
                     : -1;
                 }

@@ -68,10 +68,16 @@ namespace Void_Buddy.Internals
                 return string.Empty;
 
             // Returns the whole text from the property's opening quote up to and including the
-            // closing bracket, for example "Rings":[...]. It relies on a comma following the
-            // array.
+            // closing bracket, for example "Rings":[...]. A name found only outside an array key
+            // returns empty, and an array that is the last property ends at its bracket without a
+            // comma.
             int start = _entry.IndexOf("\"" + _property + "\":[", StringComparison.OrdinalIgnoreCase);
+            if (start < 0)
+                return string.Empty;
+
             int end = _entry.IndexOf("],", start) + 1;
+            if (end <= 0)
+                end = _entry.IndexOf("]", start) + 1;
 
             return _entry.Substring(start, end - start);
         }

@@ -43,10 +43,12 @@ namespace Void_Buddy.Internals {
             if (!string.IsNullOrEmpty(WorkingLogfileLocation)) {
                 //Setup Manual Check Timer
                 ManualCheckTimer.Elapsed += OnManualCheckTimerElapsed;
-                ManualCheckTimer.Interval = Main.Settings.WATCHER_MANUALCHECKTIMER_INTERVALMS;
-                // An interval of zero or less leaves the polling timer off, relying only on
-                // watcher events.
-                ManualCheckTimer.Enabled = ManualCheckTimer.Interval > 0;
+                // An interval of zero or less, which the timer itself refuses, leaves the polling
+                // timer off, relying only on watcher events.
+                if (Main.Settings.WATCHER_MANUALCHECKTIMER_INTERVALMS > 0) {
+                    ManualCheckTimer.Interval = Main.Settings.WATCHER_MANUALCHECKTIMER_INTERVALMS;
+                    ManualCheckTimer.Enabled = true;
+                }
             }
             else {
                 Logger.DebugMessage("The set working Logfile Location is invalid, likely because no Logfile (*.log) is present in the Logfile Folder!", Logger.MessageTypes.Error);
@@ -56,8 +58,11 @@ namespace Void_Buddy.Internals {
         private void OnCreated(object sender, FileSystemEventArgs e) {
             Logger.DebugMessage($"Logfile changed! Attempting to use the new Logfile!", Logger.MessageTypes.Normal);
             // A newly created log replaces the working file, and reading resumes from its current
-            // length.
-            FindRecentLogfile();
+            // length. Switched on the UI thread, where parsing runs, so a parse never mixes the two
+            // files' cursors.
+            System.Windows.Application.Current.Dispatcher.Invoke(() => {
+                FindRecentLogfile();
+            });
         }
 
         private void OnChanged(object sender, FileSystemEventArgs e) {
@@ -116,28 +121,27 @@ namespace Void_Buddy.Internals {
                 var currentByte = fs.ReadByte();
 
                 if (currentByte == '{') {
-                    var lineBuilder = new StringBuilder();
-                    lineBuilder.Append('{');
+                    // Bytes are collected and decoded as UTF-8 once the line is complete, so
+                    // multi-byte characters stay whole.
+                    var lineBuilder = new List<byte> { (byte)'{' };
+                    int nextByte;
                     while (true) {
-                        var nextByte = fs.ReadByte();
+                        nextByte = fs.ReadByte();
 
                         if (nextByte == -1 || nextByte == '\n') break;
 
-                        // Each byte is cast straight to a char, so multi-byte UTF-8 characters
-                        // come through as separate characters.
-                        lineBuilder.Append((char)nextByte);
+                        lineBuilder.Add((byte)nextByte);
                     }
 
-                    var newLine = lineBuilder.ToString();
-                    // Only lines starting with this exact prefix, spacing included, count as
-                    // entries; other lines starting with a brace are scanned past but leave Cursor
-                    // unchanged.
-                    if (newLine.StartsWith("{ \"timestamp\":")) {
+                    var newLine = Encoding.UTF8.GetString(lineBuilder.ToArray());
+                    // Only lines starting with this exact prefix, spacing included, and ended by a
+                    // newline count as entries; other lines starting with a brace, and a line the
+                    // game is still writing, are scanned past but leave Cursor unchanged.
+                    if (nextByte == '\n' && newLine.StartsWith("{ \"timestamp\":")) {
                         Logger.DebugMessage($"New valid Entry at '{offset}':\n'{newLine}'", Logger.MessageTypes.Normal);
                         Main.Instance.Buddy.Receive(newLine);
-                        // Cursor sits just before the newline (or on the last byte at end of
-                        // file), so a partial line without a timestamp prefix is read again on the
-                        // next pass once it is complete.
+                        // Cursor sits on the newline, so a partial line after it is read again on
+                        // the next pass once it is complete.
                         Cursor = fs.Position - 1;
                     }
 

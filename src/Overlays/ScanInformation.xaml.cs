@@ -138,10 +138,10 @@ namespace Void_Buddy.Overlays
             {
                 SetDisplayMode(DisplayModes.Star);
 
-                // The shown count is one more than the stored scan count for this class, counting
-                // the current scan. With no record for the class the null result falls back to 0,
-                // so a first-ever star class shows "0x" rather than "1x".
-                _bodyclass = $"{_scan.Body.ClassDisplayString} Star ({(Main.Journal.BodyRecords.FirstOrDefault(x => x.BodyClass == _scan.Body.Class)?.ScanCount + 1) ?? 0}x)";
+                // The shown count is the stored scan count for this class, which already counts the
+                // current scan: Buddy hands it to the journal before the queue draws it. A class with
+                // no record is never counted, so it shows this one scan, "1x".
+                _bodyclass = $"{_scan.Body.ClassDisplayString} Star ({(Main.Journal.BodyRecords.FirstOrDefault(x => x.BodyClass == _scan.Body.Class)?.ScanCount) ?? 1}x)";
                 _info = _scan.Body.WasDiscovered ? "Known System" : "Undiscovered System";
 
 
@@ -153,9 +153,9 @@ namespace Void_Buddy.Overlays
             {
                 SetDisplayMode(DisplayModes.Planet);
 
-                // Same count rule as for stars: stored ScanCount + 1, or 0 when no record of this
-                // class exists yet.
-                _bodyclass = $"{_scan.Body.ClassDisplayString} ({(Main.Journal.BodyRecords.FirstOrDefault(x => x.BodyClass == _scan.Body.Class)?.ScanCount + 1) ?? 0}x)";
+                // Same count rule as for stars: stored ScanCount, or 1 when no record of this class
+                // exists.
+                _bodyclass = $"{_scan.Body.ClassDisplayString} ({(Main.Journal.BodyRecords.FirstOrDefault(x => x.BodyClass == _scan.Body.Class)?.ScanCount) ?? 1}x)";
                 // Shows the value range from FSS alone up to FSS plus DSS, formatted with group
                 // separators, e.g. "1,234cr - 5,678cr". The terraformable suffix is only added for
                 // that one state.
