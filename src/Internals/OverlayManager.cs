@@ -58,7 +58,7 @@ namespace Void_Buddy.Internals
             Window window;
             // Find and Close match on this title, so each overlay's enum name must not be
             // contained in another's.
-            string title = title = "VB_" + Enum.GetName(typeof(OverlayTypes), _type);
+            string title = "VB_" + Enum.GetName(typeof(OverlayTypes), _type);
             int x = -1;
             int y = -1;
 

@@ -43,12 +43,12 @@ namespace Void_Buddy.Models
 
         public bool IsFSSBody(Body _body)
         {
-            return FSSBodies.Any(x => x.Name == _body.Name) ? true : false;
+            return FSSBodies.Any(x => x.Name == _body.Name);
         }
 
         public bool IsDSSBody(Body _body)
         {
-            return DSSBodies.Any(x => x.Name == _body.Name) ? true : false;
+            return DSSBodies.Any(x => x.Name == _body.Name);
         }
 
     }
