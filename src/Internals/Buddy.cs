@@ -75,7 +75,7 @@ namespace Void_Buddy.Internals
 
                     StarSystem = Helpers.FindPropertyInEntry(_entry, "starsystem"),
 
-                    SystemAdress = long.TryParse(Helpers.FindPropertyInEntry(_entry, "systemaddress"), out long longValue)
+                    SystemAddress = long.TryParse(Helpers.FindPropertyInEntry(_entry, "systemaddress"), out long longValue)
                     ? longValue
                     : -1,
 
@@ -98,8 +98,8 @@ namespace Void_Buddy.Internals
                     ? gValue
                     : -1,
 
-                    SurfaceTemperature = double.TryParse(Helpers.FindPropertyInEntry(_entry, "surfacetemperature"), NumberStyles.Float, CultureInfo.InvariantCulture, out double tValee)
-                    ? tValee
+                    SurfaceTemperature = double.TryParse(Helpers.FindPropertyInEntry(_entry, "surfacetemperature"), NumberStyles.Float, CultureInfo.InvariantCulture, out double tValue)
+                    ? tValue
                     : -1,
 
                     Landable = bool.TryParse(Helpers.FindPropertyInEntry(_entry, "landable"), out bool bValue1)

@@ -7,7 +7,7 @@ namespace Void_Buddy.Models
     public class Body
     {
         public string StarSystem { get; set; } = string.Empty;
-        public long SystemAdress { get; set; }
+        public long SystemAddress { get; set; }
         public string Name { get; set; } = string.Empty;
         public int ID { get; set; }
         public double DistanceFromArrivalLS { get; set; }
