@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Void_Buddy.Internals;
 
 namespace Void_Buddy.Internals {
     /// <summary>
@@ -18,7 +17,7 @@ namespace Void_Buddy.Internals {
             Fsw.Path = Main.Settings.ED_LOGFILE_LOCATION;
             Fsw.Filter = "*.log";
 
-            //Configure NoticeFilters
+            //Configure NotifyFilters
             Fsw.NotifyFilter
                 = NotifyFilters.FileName
                 | NotifyFilters.DirectoryName

@@ -72,7 +72,7 @@ public partial class LogfileLocationSearchWindow : Window
         }
         else
         {
-            System.Windows.Forms.MessageBox.Show($"" +
+            System.Windows.Forms.MessageBox.Show(
                 $"Validation failed!\n\n" +
                 $"'{this.LogfileLocation}' failed validation. Please make sure the entered folder is correct, launch the game and retry if the issue persists.",
                 "Void Buddy",
